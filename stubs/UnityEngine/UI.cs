@@ -1,0 +1,90 @@
+// Stand-in for Unity's UI parts the game's scripts reach (UnityEngine.UI, UnityEngine.Events,
+// UnityEngine.EventSystems): Image, Text, Button with its UnityEvent, CanvasScaler, and the drop
+// interfaces. A picture or text that changes is reported through EngineHost.
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public class UnityEvent
+    {
+        private readonly List<UnityAction> listeners = new List<UnityAction>();
+        public void AddListener(UnityAction call) => listeners.Add(call);
+        public void RemoveAllListeners() => listeners.Clear();
+        public void Invoke()
+        {
+            foreach (UnityAction call in listeners.ToArray()) call();
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    using UnityEngine.Events;
+
+    public class Image : Behaviour
+    {
+        private Sprite shown;
+        public Color color { get; set; } = new Color(1, 1, 1, 1);
+        public bool raycastTarget { get; set; } = true;
+
+        public Sprite sprite
+        {
+            get => shown;
+            set
+            {
+                if (shown == value) return;
+                shown = value;
+                EngineHost.Say("image " + name + " " + (value == null ? "none" : value.name));
+            }
+        }
+
+        public void SetNativeSize() { }
+    }
+
+    public class Text : Behaviour
+    {
+        private string shown = "";
+        public Font font { get; set; }
+        public int fontSize { get; set; } = 14;
+        public Color color { get; set; } = new Color(0, 0, 0, 1);
+
+        public string text
+        {
+            get => shown;
+            set
+            {
+                if (shown == value) return;
+                shown = value;
+                EngineHost.Say("text " + name + " \"" + value + "\"");
+            }
+        }
+    }
+
+    public class Button : Behaviour
+    {
+        public class ButtonClickedEvent : UnityEvent { }
+        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
+    }
+
+    public class CanvasScaler : Behaviour
+    {
+        public float matchWidthOrHeight { get; set; }
+        public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
+    }
+}
+
+namespace UnityEngine.EventSystems
+{
+    public class PointerEventData
+    {
+        public GameObject pointerDrag;
+        public GameObject pointerEnter;
+    }
+
+    public interface IDropHandler
+    {
+        void OnDrop(PointerEventData eventData);
+    }
+}
