@@ -37,10 +37,20 @@ public static class Player
     };
 
     private static Dictionary<string, GameObject> sceneObjects;
+    private static int moveStart;
 
     static Player()
     {
-        EngineHost.Report += line => Log.Add(string.Format(CultureInfo.InvariantCulture, "{0,7:0.00}  {1}", Time.time, line));
+        EngineHost.Report += (line, key) =>
+        {
+            // A value changing in a fade shows once a move, at its latest.
+            if (key != null)
+            {
+                int earlier = Log.FindIndex(moveStart, e => e.Substring(9).StartsWith(key + " "));
+                if (earlier >= 0) Log.RemoveAt(earlier);
+            }
+            Log.Add(string.Format(CultureInfo.InvariantCulture, "{0,7:0.00}  {1}", Time.time, line));
+        };
     }
 
     /// <summary>
@@ -51,6 +61,7 @@ public static class Player
     {
         EngineHost.Reset();
         Log.Clear();
+        moveStart = 0;
         if (dataPath != null) Application.persistentDataPath = dataPath;
         EngineHost.SceneBuilder = Build;
         EngineHost.Create(() =>
@@ -67,13 +78,15 @@ public static class Player
             ScreenFader.Instance.StartFade(stage);
         }
         else SceneManager.LoadScene(scene);
-        for (int i = 0; i < 200 && SceneManager.GetActiveScene().name != scene; i++) EngineHost.Frame();
+        CanvasGroup fade = ScreenFader.Instance.GetComponent<CanvasGroup>();
+        for (int i = 0; i < 200 && (SceneManager.GetActiveScene().name != scene || fade.alpha > 0); i++) EngineHost.Frame();
         EngineHost.Frame();
     }
 
     /// <summary>Plays one move; a wrong one is reported as an error line.</summary>
     public static void Move(string line)
     {
+        moveStart = Log.Count;
         string[] words = line.Trim().Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
         try
         {
@@ -167,7 +180,8 @@ public static class Player
             case Const.SP_SCENE_D: return new[] { typeof(SP_d_Action) };
             case Const.SP_SCENE_2: return new[] { typeof(SP2Action) };
         }
-        Type stage = typeof(Const).Assembly.GetType("Stage" + StageOf(scene) + "Action");
+        // Stage 10's and 20's further scenes (stage10-1 …) are built as their stage.
+        Type stage = typeof(Const).Assembly.GetType("Stage" + StageOf(scene.Split('-')[0]) + "Action");
         return stage == null ? throw new ArgumentException("there is no scene " + scene) : new[] { stage };
     }
 

@@ -10,6 +10,11 @@ public class ScreenFader : SingletonMonoBehaviour<ScreenFader>
     [SerializeField]
     private float fadeTime = 0.5f;
 
+    void Awake()
+    {
+        GetComponent<CanvasGroup>().alpha = 0f;
+    }
+
     public void StartFade(int stage)
     {
         SingletonMonoBehaviour<StageManager>.Instance.StageNumber = stage;

@@ -31,6 +31,8 @@ public class SelectManager : MonoBehaviour
         // Marks stage 0 cleared before the loop, so checkStageUnlock(0) always passes and the
         // first panel is always shown.
         SingletonMonoBehaviour<StageManager>.Instance.clearStage(0);
+        // Back on select no stage is being entered, so swipes and stage choice work again.
+        SingletonMonoBehaviour<StageManager>.Instance.isSelected = false;
 
 
         for(int i=0;i<stageWindows.Length;i++)

@@ -10,7 +10,7 @@ public class SplashManager : SingletonMonoBehaviour<SplashManager>
 {
     public GameObject canvasSplash;
     public GameObject panelSplash;
-    public bool isShowedSplash = false;
+    public static bool isShowedSplash = false;
 
     /// <summary>
     /// クラス宣言時の処理

@@ -31,6 +31,13 @@ public abstract class Play : IDisposable
 
     protected static string Shown => string.Join("\n", Player.Log);
 
+    /// <summary>Loads a scene as the host, as a scene change from outside the scripts would.</summary>
+    protected static void Load(string scene)
+    {
+        UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+        UnityEngine.EngineHost.Frame();
+    }
+
     public void Dispose()
     {
         if (Directory.Exists(data)) Directory.Delete(data, true);

@@ -32,10 +32,10 @@ public class LTDescr
             onStart?.Invoke();
         }
         elapsed += dt;
-        float t = time <= 0 ? 1 : Math.Min(1, elapsed / time);
+        float t = time <= 0 || elapsed >= time - 1e-4f ? 1 : elapsed / time;
         apply?.Invoke(t);
         onUpdate?.Invoke(from + (to - from) * t);
-        if (t < 1 - 1e-6f) return false;
+        if (t < 1) return false;
         onComplete?.Invoke();
         return true;
     }

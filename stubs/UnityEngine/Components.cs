@@ -35,7 +35,18 @@ namespace UnityEngine
 
     public class CanvasGroup : Component
     {
-        public float alpha { get; set; } = 1;
+        private float shown = 1;
+
+        public float alpha
+        {
+            get => shown;
+            set
+            {
+                if (shown == value) return;
+                shown = value;
+                EngineHost.SayChange("alpha " + name, value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
+            }
+        }
     }
 
     public struct Vector2
@@ -61,6 +72,7 @@ namespace UnityEngine
     {
         public float r, g, b, a;
         public Color(float r, float g, float b, float a = 1) { this.r = r; this.g = g; this.b = b; this.a = a; }
+        public override string ToString() => string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.##} {1:0.##} {2:0.##} {3:0.##}", r, g, b, a);
     }
 
     public static class Mathf

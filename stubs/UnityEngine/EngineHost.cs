@@ -18,8 +18,11 @@ namespace UnityEngine
         /// <summary>Builds the named scene's objects; registered by the host.</summary>
         public static Action<string> SceneBuilder;
 
-        /// <summary>What a screen or speaker would show, one line each.</summary>
-        public static event Action<string> Report;
+        /// <summary>
+        /// What a screen or speaker would show, one line each, with a key for a value that may
+        /// change every frame (a colour or an alpha in a fade), else null.
+        /// </summary>
+        public static event Action<string, string> Report;
 
         internal static readonly List<GameObject> Objects = new List<GameObject>();
 
@@ -37,7 +40,13 @@ namespace UnityEngine
 
         public static void Say(string line)
         {
-            if (building == 0) Report?.Invoke(line);
+            if (building == 0) Report?.Invoke(line, null);
+        }
+
+        /// <summary>Reports a value that may change every frame, such as a colour in a fade.</summary>
+        internal static void SayChange(string what, string value)
+        {
+            if (building == 0) Report?.Invoke(what + " " + value, what);
         }
 
         /// <summary>Lets one frame pass: Start, Update, coroutines, Invoke timers, end of frame, then a pending scene load.</summary>

@@ -26,7 +26,18 @@ namespace UnityEngine.UI
     public class Image : Behaviour
     {
         private Sprite shown;
-        public Color color { get; set; } = new Color(1, 1, 1, 1);
+        private Color tint = new Color(1, 1, 1, 1);
+
+        public Color color
+        {
+            get => tint;
+            set
+            {
+                if (tint.Equals(value)) return;
+                tint = value;
+                EngineHost.SayChange("color " + name, value.ToString());
+            }
+        }
         public bool raycastTarget { get; set; } = true;
 
         public Sprite sprite
@@ -48,7 +59,18 @@ namespace UnityEngine.UI
         private string shown = "";
         public Font font { get; set; }
         public int fontSize { get; set; } = 14;
-        public Color color { get; set; } = new Color(0, 0, 0, 1);
+        private Color tint = new Color(0, 0, 0, 1);
+
+        public Color color
+        {
+            get => tint;
+            set
+            {
+                if (tint.Equals(value)) return;
+                tint = value;
+                EngineHost.SayChange("text color " + name, value.ToString());
+            }
+        }
 
         public string text
         {
