@@ -24,6 +24,12 @@ public static class Player
         ["obj_anim_item1"] = 3, ["obj_anim_item2"] = 3, ["obj_zabu_add"] = 3, ["obj_lamps"] = 3, ["image_lamps"] = 3,
     };
 
+    /// <summary>Objects a scene starts with hidden.</summary>
+    private static readonly Dictionary<string, string[]> StartHidden = new Dictionary<string, string[]>
+    {
+        ["stage14"] = new[] { "obj_player1", "obj_player2", "obj_player3" },
+    };
+
     /// <summary>Fields that the scene points at an object of another name.</summary>
     private static readonly Dictionary<string, string> FieldObjects = new Dictionary<string, string>
     {
@@ -95,7 +101,7 @@ public static class Player
                 case "tap": Tap(words[1], words.Length > 2 ? words[2] : null); break;
                 case "click": Shown(words[1]).GetComponent<Button>().onClick.Invoke(); break;
                 case "drop": Drop(words[1], words.Length > 2 ? words[2] : ""); break;
-                case "swipe": LeanTouch.Swipe(new Vector2(words[1] == "left" ? -400 : words[1] == "right" ? 400 : throw new MoveException("swipe left or right"), 0)); break;
+                case "swipe": Swipe(words[1] == "left" ? -400 : words[1] == "right" ? 400 : throw new MoveException("swipe left or right")); break;
                 case "wait": EngineHost.Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); return;
                 default: throw new MoveException("unknown move: " + line.Trim());
             }
@@ -136,6 +142,14 @@ public static class Player
         object[] args = arg == null ? null : new[] { Convert.ChangeType(arg, found.m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
         object result = found.m.Invoke(found.c, args);
         if (result is IEnumerator routine) ((MonoBehaviour)found.c).StartCoroutine(routine);
+    }
+
+    /// <summary>A swipe reaches the touch listeners and, as a drag, the scroll views on screen.</summary>
+    private static void Swipe(float dx)
+    {
+        LeanTouch.Swipe(new Vector2(dx, 0));
+        foreach (SnapScrollRect view in EngineHost.AllObjects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<SnapScrollRect>()).ToList())
+            view.OnEndDrag(new UnityEngine.EventSystems.PointerEventData { delta = new Vector2(dx, 0) });
     }
 
     private static GameObject Shown(string name) =>
@@ -208,7 +222,14 @@ public static class Player
         }
         foreach (Type type in scripts) Fill(Obj(type.Name).AddComponent(type));
         if (scene == Const.SCENE_SELECT)
-            Obj("Scroll View").GetComponent<SnapScrollRect>().onPageChanged.AddListener(Obj(nameof(PageNation)).GetComponent<PageNation>().onPageScrolled);
+        {
+            // The select screen turns its pages by its swipe listener, not by dragging the view.
+            SnapScrollRect view = Obj("Scroll View").GetComponent<SnapScrollRect>();
+            view.horizontal = false;
+            view.onPageChanged.AddListener(Obj(nameof(PageNation)).GetComponent<PageNation>().onPageScrolled);
+        }
+        if (StartHidden.TryGetValue(scene, out string[] hidden))
+            foreach (string name in hidden) Obj(name).SetActive(false);
     }
 
     private static void Tagged(string tag, string parent)

@@ -103,10 +103,16 @@ namespace UnityEngine.EventSystems
     {
         public GameObject pointerDrag;
         public GameObject pointerEnter;
+        public Vector2 delta;
     }
 
     public interface IDropHandler
     {
         void OnDrop(PointerEventData eventData);
+    }
+
+    public interface IEndDragHandler
+    {
+        void OnEndDrag(PointerEventData eventData);
     }
 }
