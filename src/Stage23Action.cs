@@ -153,7 +153,7 @@ public class Stage23Action : MonoBehaviour {
 		StartCoroutine (gameOverManager.GetComponent<GameOverManager> ().doGameOver (1, 1f));
 	}
 	public void OnTapChabu(){
-		if (obj_otu7) {
+		if (obj_otu7.activeSelf) {
 			return;
 		}
 		gameOverlap.SetActive (true);
