@@ -28,6 +28,7 @@ public static class Player
     private static readonly Dictionary<string, string[]> StartHidden = new Dictionary<string, string[]>
     {
         ["stage14"] = new[] { "obj_player1", "obj_player2", "obj_player3" },
+        ["stage23"] = new[] { "obj_otu7" },
     };
 
     /// <summary>Fields that the scene points at an object of another name.</summary>
@@ -239,7 +240,10 @@ public static class Player
         obj.transform.parent = Obj(parent).transform;
     }
 
-    /// <summary>The scene's object of that name, made with the UI parts the scripts reach.</summary>
+    /// <summary>
+    /// The scene's object of that name, made with the UI parts the scripts reach; its frame
+    /// animation has one blank frame, as the art isn't here.
+    /// </summary>
     private static GameObject Obj(string name)
     {
         if (sceneObjects.TryGetValue(name, out GameObject obj)) return obj;
@@ -247,8 +251,8 @@ public static class Player
         Image image = obj.AddComponent<Image>();
         foreach (Type part in new[] { typeof(Button), typeof(CanvasGroup), typeof(Text), typeof(Animator) }) obj.AddComponent(part);
         SpriteAnimation animation = obj.AddComponent<SpriteAnimation>();
-        animation.clip = new Sprite[0];
-        animation.intervals = new float[0];
+        animation.clip = new[] { new Sprite { name = name + "_frame" } };
+        animation.intervals = new[] { 0.5f };
         typeof(SpriteAnimation).GetField("animTargetImage", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(animation, image);
         return obj;
     }

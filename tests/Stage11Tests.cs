@@ -10,14 +10,11 @@ public class Stage11Tests : Play
             "tap onTapItemGetOk", "drop item/dango obj_chabu", "wait 0.1");
     }
 
-    // The player's swipe reaches only the select screen, so the page is turned on the scroll view itself.
-    private static void TurnTo(int page) => GameObject.Find("snapScroll").GetComponent<SnapScrollRect>().ScrollTo(page, Direction.None);
-
     [Fact]
     public void DangoOnTheTableSeatsTheOldWomanOnceThePageIsLeftAndTheDoorOpens()
     {
         PlaceDango();
-        TurnTo(1);
+        Moves("swipe left");
         string shown = Moves("wait 0.1", "tap onTapDoor", "tap onTapDoor", "wait 1");
         Assert.Contains("image clearImage ClearScene/CL1", shown);
         Assert.Equal(1, PlayerPrefs.GetInt(Const.CLEARED_SCENE_ + 11));

@@ -9,14 +9,11 @@ public class Stage13Tests : Play
         Moves("tap OnTapMohikan", "tap onTapItemGetOk", "drop item/mohikan obj_yank", "wait 0.6");
     }
 
-    // The player's swipe reaches only the select screen, so the page is turned on the scroll view itself.
-    private static void TurnTo(int page) => GameObject.Find("snapScroll").GetComponent<SnapScrollRect>().ScrollTo(page, Direction.None);
-
     [Fact]
     public void TheMohawkedYankeeRidesThroughTheDoorOnceThePageIsLeft()
     {
         CrownTheYankee();
-        TurnTo(1);
+        Moves("swipe left");
         string shown = Moves("wait 2", "tap onTapDoor", "wait 1");
         Assert.Contains("image object_door image_door_broken", shown);
         Assert.Contains("image clearImage ClearScene/CL6", shown);

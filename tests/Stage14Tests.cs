@@ -3,11 +3,9 @@ using Xunit;
 
 public class Stage14Tests : Play
 {
-    // The polishing animations are hidden in the scene until a lamp is polished.
     private void GetCloth()
     {
         Start("stage14");
-        foreach (string name in new[] { "obj_player1", "obj_player2", "obj_player3" }) GameObject.Find(name).SetActive(false);
         Moves("tap OnTapLocker", "tap OnTapCloth", "tap onTapItemGetOk");
     }
 
@@ -24,7 +22,7 @@ public class Stage14Tests : Play
     public void TheClothPolishesOneLampOnly()
     {
         GetCloth();
-        Assert.Contains("show obj_yank_lamp", Moves("drop item/cloth obj_lamp3", "wait 0.1"));
+        Assert.Contains("show obj_yank_lamp", Moves("drop item/cloth obj_lamp3", "wait 0.6"));
         Assert.Contains("error item/cloth is not in the bag", Moves("drop item/cloth obj_lamp2"));
     }
 

@@ -44,9 +44,11 @@ public class Stage23Tests : Play
     public void TheChabuAngersTheOtuboneUntilSheSits()
     {
         Start("stage23");
-        Assert.DoesNotContain("gameOverImage", Moves("tap OnTapChabu", "wait 2"));
-        GameObject.Find("obj_otu7").SetActive(false);
         Assert.Contains("image gameOverImage ClearScene/GO2", Moves("tap OnTapChabu", "wait 2"));
+        Start("stage23");
+        Juice1();
+        Moves("drop item/juice1 obj_otu", "wait 2");
+        Assert.DoesNotContain("gameOverImage", Moves("tap OnTapChabu", "wait 2"));
     }
 
     [Fact]

@@ -22,10 +22,9 @@ public class Stage25Tests : Play
     public void TheKeyComesOnlyAfterLeavingTheFirePage()
     {
         Start("stage25");
-        SnapScrollRect scroll = GameObject.Find("snapScroll").GetComponent<SnapScrollRect>();
-        scroll.ScrollTo(2, Direction.None);
+        Moves("swipe left", "swipe left");
         Assert.DoesNotContain("show obj_key", PutOutTheFire() + Moves("wait 1"));
-        scroll.ScrollTo(1, Direction.None);
+        Moves("swipe right");
         Assert.Contains("show obj_key", Moves("wait 0.1"));
     }
 

@@ -3,12 +3,7 @@ using Xunit;
 
 public class Stage3Tests : Play
 {
-    // A swipe does not reach a stage's scroll view in the player, so the page is set directly.
-    private string Page(int page)
-    {
-        GameObject.Find("snapScroll").GetComponent<SnapScrollRect>().hIndex = page;
-        return Moves("wait 0.1");
-    }
+    private string Page(string way) => Moves("swipe " + way, "wait 0.1");
 
     private void Take(int locker, string tap)
     {
@@ -20,11 +15,11 @@ public class Stage3Tests : Play
     public void TheClubByTheBossThenAWalkAwayAndBackOpensTheDoor()
     {
         Take(1, "onTapClub");
-        Page(1);
+        Page("left");
         string shown = Moves("drop item/club obj_boss", "wait 0.1", "tap onTapDoor");
         Assert.DoesNotContain("image_door_open", shown);
-        Page(0);
-        shown = Page(1) + Moves("tap onTapDoor", "tap onTapDoor", "wait 1");
+        Page("right");
+        shown = Page("left") + Moves("tap onTapDoor", "tap onTapDoor", "wait 1");
         Assert.Contains("show obj_boss_play", shown);
         Assert.Contains("image clearImage ClearScene/CL1", shown);
         Assert.Equal(1, PlayerPrefs.GetInt(Const.CLEARED_SCENE_ + 3));

@@ -3,13 +3,9 @@ using Xunit;
 
 public class Stage6Tests : Play
 {
-    // The scene's goat animation has frames; the player builds it with none, which would end it at once.
     private void TakePapers()
     {
         Start("stage6");
-        var goat = GameObject.Find("obj_goat").GetComponent<SpriteAnimation>();
-        goat.clip = new[] { new Sprite { name = "goat1" } };
-        goat.intervals = new[] { 0.5f };
         Moves("tap OnTapPaper2", "tap onTapItemGetOk", "tap OnTapPaper3", "tap onTapItemGetOk");
     }
 

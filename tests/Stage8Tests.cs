@@ -3,17 +3,12 @@ using Xunit;
 
 public class Stage8Tests : Play
 {
-    // A swipe does not reach a stage's scroll view in the player, so the page is set directly.
-    private string Page(int page)
-    {
-        GameObject.Find("snapScroll").GetComponent<SnapScrollRect>().hIndex = page;
-        return Moves("wait 0.1");
-    }
+    private string Page(string way) => Moves("swipe " + way, "wait 0.1");
 
     private void TakeFromTheSink()
     {
         Start("stage8");
-        Page(1);
+        Page("left");
         Moves("tap OnTapSink", "tap OnTapNekocan", "tap onTapItemGetOk", "tap OnTapNekojarasi", "tap onTapItemGetOk");
     }
 
@@ -23,7 +18,7 @@ public class Stage8Tests : Play
         TakeFromTheSink();
         string shown = Moves("drop item/nekocan obj_bowl", "drop item/nekojarasi obj_boss", "tap onTapDoor");
         Assert.DoesNotContain("image_door_open", shown);
-        shown = Page(0) + Page(1) + Moves("tap onTapDoor", "tap onTapDoor", "wait 1");
+        shown = Page("right") + Page("left") + Moves("tap onTapDoor", "tap onTapDoor", "wait 1");
         Assert.Contains("image obj_bowl img_esa_cats", shown);
         Assert.Contains("show obj_boss12", shown);
         Assert.Contains("image clearImage ClearScene/CL1", shown);
@@ -34,7 +29,7 @@ public class Stage8Tests : Play
     public void TheCatCanAloneDoesNotMoveTheBoss()
     {
         TakeFromTheSink();
-        string shown = Moves("drop item/nekocan obj_bowl") + Page(0) + Page(1) + Moves("tap onTapDoor");
+        string shown = Moves("drop item/nekocan obj_bowl") + Page("right") + Page("left") + Moves("tap onTapDoor");
         Assert.Contains("image obj_bowl img_esa_cats", shown);
         Assert.DoesNotContain("obj_boss12", shown);
         Assert.DoesNotContain("image_door_open", shown);
@@ -44,8 +39,8 @@ public class Stage8Tests : Play
     public void TheOnionInTheBowlEndsTheGame()
     {
         Start("stage8");
-        Page(1);
-        string shown = Moves("tap OnTapFrzDown", "tap OnTapOnion", "tap onTapItemGetOk", "drop item/onion obj_bowl") + Page(0) + Page(1) + Moves("wait 2.1");
+        Page("left");
+        string shown = Moves("tap OnTapFrzDown", "tap OnTapOnion", "tap onTapItemGetOk", "drop item/onion obj_bowl") + Page("right") + Page("left") + Moves("wait 2.1");
         Assert.Contains("show obj_cats_onion", shown);
         Assert.Contains("image gameOverImage ClearScene/GO3", shown);
     }
