@@ -3,8 +3,7 @@ using Xunit;
 
 public class Stage16Tests : Play
 {
-    // The player has no page move in a stage, so the scroll view is turned as a finger would.
-    private static void Page(int n) => GameObject.Find("snapScroll").GetComponent<SnapScrollRect>().ScrollTo(n, Direction.None);
+    private string PageTwo() => Moves("swipe left", "swipe left");
 
     private string OrangeAndTv() => Moves("tap OnTapOrange", "tap onTapItemGetOk", "tap OnTapRemoCon", "tap onTapItemGetOk",
         "drop item/orange obj_kotatu", "drop item/remocon2 obj_tv");
@@ -14,8 +13,7 @@ public class Stage16Tests : Play
     {
         Start("stage16");
         OrangeAndTv();
-        Page(2);
-        Assert.Contains("image obj_kotatu imgKotatu2", Moves("wait 0.1"));
+        Assert.Contains("image obj_kotatu imgKotatu2", PageTwo() + Moves("wait 0.1"));
         Assert.Contains("image clearImage ClearScene/CL1", Moves("tap onTapDoor", "tap onTapDoor", "wait 1"));
         Assert.Equal(1, PlayerPrefs.GetInt(Const.CLEARED_SCENE_ + 16));
     }
@@ -25,7 +23,7 @@ public class Stage16Tests : Play
     {
         Start("stage16");
         OrangeAndTv();
-        Page(2);
+        PageTwo();
         Assert.Contains("image gameOverImage ClearScene/GO5", Moves("wait 0.1", "tap OnTapKotatu", "wait 1.5"));
     }
 
@@ -40,7 +38,7 @@ public class Stage16Tests : Play
     public void NothingChangesWhileStayingOnThePageAndDoorAndKotatsuWait()
     {
         Start("stage16");
-        Page(2);
+        PageTwo();
         string shown = OrangeAndTv() + Moves("wait 0.5", "tap onTapDoor", "tap OnTapKotatu", "wait 1.5");
         Assert.DoesNotContain("imgKotatu2", shown);
         Assert.DoesNotContain("object_door", shown);
@@ -53,7 +51,7 @@ public class Stage16Tests : Play
         Start("stage16");
         OrangeAndTv();
         Assert.Contains("image obj_tv imgTvOff", Moves("drop item/remocon2 obj_tv"));
-        Page(2);
+        PageTwo();
         Assert.DoesNotContain("imgKotatu2", Moves("wait 0.5"));
     }
 }
