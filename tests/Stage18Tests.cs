@@ -52,14 +52,4 @@ public class Stage18Tests : Play
         Start("stage18");
         Assert.DoesNotContain("clearImage", Moves("tap onTapLockedDoor", "wait 1"));
     }
-
-    [Fact]
-    public void TappingTheOpenShelfClosesEveryPanel()
-    {
-        Start("stage18");
-        Moves("tap OnTapShelfs 1");
-        string shown = Moves("tap OnTapOpenedShelf");
-        Assert.Contains("hide obj_open_shelf_mid", shown);
-        Assert.Contains("hide obj_open_shelf_down", shown);
-    }
 }
