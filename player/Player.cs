@@ -134,13 +134,14 @@ public static class Player
         var answers = EngineHost.AllObjects.Reverse().Where(o => o.activeInHierarchy)
             .SelectMany(o => o.GetComponents<MonoBehaviour>())
             .Where(c => typeName == null || c.GetType().Name == typeName)
-            .Select(c => (c, m: c.GetType().GetMethods().FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (arg == null ? 0 : 1))))
+            .Select(c => (c, m: c.GetType().GetMethods().FirstOrDefault(m => m.Name == method && Takes(m, arg == null ? 0 : 1))))
             .Where(p => p.m != null).ToList();
         if (answers.Count == 0) throw new MoveException("nothing on screen answers " + target);
         var types = answers.Select(p => p.c.GetType().Name).Distinct().ToList();
         if (types.Count > 1) throw new MoveException(method + " is answered by " + string.Join(" and ", types) + ": name one");
         var found = answers[0];
-        object[] args = arg == null ? null : new[] { Convert.ChangeType(arg, found.m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+        object[] args = found.m.GetParameters()
+            .Select((p, i) => i == 0 && arg != null ? Convert.ChangeType(arg, p.ParameterType, CultureInfo.InvariantCulture) : p.DefaultValue).ToArray();
         object result = found.m.Invoke(found.c, args);
         if (result is IEnumerator routine) ((MonoBehaviour)found.c).StartCoroutine(routine);
     }
@@ -152,6 +153,10 @@ public static class Player
         foreach (SnapScrollRect view in EngineHost.AllObjects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<SnapScrollRect>()).ToList())
             view.OnEndDrag(new UnityEngine.EventSystems.PointerEventData { delta = new Vector2(dx, 0) });
     }
+
+    /// <summary>Whether the method can be called with that many arguments, the rest left at their defaults.</summary>
+    private static bool Takes(MethodInfo method, int count) =>
+        method.GetParameters().Count(p => !p.IsOptional) <= count && count <= method.GetParameters().Length;
 
     private static GameObject Shown(string name) =>
         GameObject.Find(name) ?? throw new MoveException(name + " is not on screen");

@@ -57,8 +57,30 @@ namespace UnityEngine.UI
     public class Text : Behaviour
     {
         private string shown = "";
-        public Font font { get; set; }
-        public int fontSize { get; set; } = 14;
+        private Font face;
+        private int size = 14;
+
+        public Font font
+        {
+            get => face;
+            set
+            {
+                if (face == value) return;
+                face = value;
+                EngineHost.Say("font " + name + " " + (value == null ? "none" : value.name));
+            }
+        }
+
+        public int fontSize
+        {
+            get => size;
+            set
+            {
+                if (size == value) return;
+                size = value;
+                EngineHost.Say("font size " + name + " " + value);
+            }
+        }
         private Color tint = new Color(0, 0, 0, 1);
 
         public Color color
