@@ -178,11 +178,13 @@ public static class Player
     /// <summary>Puts an object with these components into the current scene, filled and woken as the builder does.</summary>
     public static GameObject Place(string name, params Type[] components)
     {
+        GameObject placed = null;
         EngineHost.Create(() =>
         {
-            foreach (Type type in components) Fill(Obj(name).AddComponent(type));
+            placed = Obj(name);
+            foreach (Type type in components) Fill(placed.AddComponent(type));
         });
-        return sceneObjects[name];
+        return placed;
     }
 
     private static Type[] ScriptsOf(string scene)
