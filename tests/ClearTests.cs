@@ -41,13 +41,16 @@ public class ClearTests : Play
     }
 
     [Fact]
-    public void NextGoesToSelectWithTheNextWindowOpen()
+    public void NextGoesToSelectWithTheNextWindowOpenAlsoAfterARestart()
     {
         Start("stage2");
         Clear(1, 2);
         string shown = Moves("tap ClearManager.OnTapNext", "wait 0.6");
         Assert.Contains("scene select", shown);
         Assert.NotNull(GameObject.Find("stageWindows[2]"));
+        Start("select");
+        Assert.NotNull(GameObject.Find("stageWindows[2]"));
+        Assert.True(GameObject.Find("stageWindows[1]").transform.Find("Image").gameObject.activeSelf);
     }
 
     [Fact]
