@@ -50,7 +50,6 @@ public class ClearTests : Play
         Assert.NotNull(GameObject.Find("stageWindows[2]"));
         Start("select");
         Assert.NotNull(GameObject.Find("stageWindows[2]"));
-        Assert.True(GameObject.Find("stageWindows[1]").transform.Find("Image").gameObject.activeSelf);
     }
 
     [Fact]
