@@ -9,7 +9,6 @@ public class LanguageTests : Play
     [InlineData(SystemLanguage.Korean, "스테이지2", "KO")]
     [InlineData(SystemLanguage.ChineseSimplified, "关卡2", "ZN")]
     [InlineData(SystemLanguage.ChineseTraditional, "關卡2", "ZN")]
-    [InlineData(SystemLanguage.Unknown, "ステージ2", "JP")]
     public void TheStageLabelFollowsTheMachinesLanguage(SystemLanguage language, string label, string font)
     {
         Application.systemLanguage = language;

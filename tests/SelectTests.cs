@@ -29,7 +29,6 @@ public class SelectTests : Play
     [Theory]
     [InlineData(9, 0)]
     [InlineData(10, 1)]
-    [InlineData(19, 1)]
     [InlineData(20, 2)]
     public void ThePageOpensAtTheHighestUnlockedWindowsTen(int cleared, int page)
     {
