@@ -270,7 +270,7 @@ public static class Player
         for (Type type = script.GetType(); type.Namespace?.StartsWith("UnityEngine") != true; type = type.BaseType)
             foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
             {
-                if (field.IsInitOnly || (field.IsPublic ? field.Attributes.HasFlag(FieldAttributes.NotSerialized) : !field.IsDefined(typeof(SerializeField)))) continue;
+                if (field.IsInitOnly || (field.IsPublic ? field.IsDefined(typeof(NonSerializedAttribute)) : !field.IsDefined(typeof(SerializeField)))) continue;
                 string name = FieldObjects.TryGetValue(field.Name, out string other) ? other : field.Name;
                 Type fieldType = field.FieldType;
                 if (fieldType == typeof(string)) field.SetValue(script, field.GetValue(script) ?? "");
