@@ -57,9 +57,9 @@ namespace UnityEngine
             foreach (Behaviour b in LiveBehaviours().Where(b => !b.started).ToList())
             {
                 b.started = true;
-                Send(b, "Start");
+                if (Live(b)) Send(b, "Start");
             }
-            foreach (Behaviour b in LiveBehaviours().ToList()) Send(b, "Update");
+            foreach (Behaviour b in LiveBehaviours().ToList()) if (Live(b)) Send(b, "Update");
             foreach (Coroutine c in coroutines.ToList()) if (!c.done && !c.atEndOfFrame && c.Ready()) c.Step();
             foreach (var call in invokes.Where(i => i.due <= Now + 1e-6).ToList())
             {
@@ -167,8 +167,10 @@ namespace UnityEngine
             invokes.RemoveAll(i => i.owner == (object)c);
         }
 
-        private static IEnumerable<Behaviour> LiveBehaviours() =>
-            Objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Behaviour>().Where(b => b.enabled && b.awoken && !b.destroyed);
+        private static IEnumerable<Behaviour> LiveBehaviours() => Objects.SelectMany(o => o.components).OfType<Behaviour>().Where(Live);
+
+        /// <summary>Awake, enabled and on an active object, so it gets Start and Update.</summary>
+        private static bool Live(Behaviour b) => b.enabled && b.awoken && !b.destroyed && b.gameObject.activeInHierarchy;
 
         internal static void Send(Behaviour b, string message)
         {
