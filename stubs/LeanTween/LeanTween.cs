@@ -65,7 +65,7 @@ public class LeanTween : MonoBehaviour
         {
             bool finished = true;
             try { finished = tween.Advance(Time.deltaTime); }
-            catch (Exception e) { EngineHost.Say("error " + e.GetType().Name + ": " + e.Message); }
+            catch (Exception e) { EngineHost.Fail(e); }
             if (finished) tweens.Remove(tween);
         }
     }

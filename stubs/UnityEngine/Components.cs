@@ -40,12 +40,7 @@ namespace UnityEngine
         public float alpha
         {
             get => shown;
-            set
-            {
-                if (shown == value) return;
-                shown = value;
-                EngineHost.SayChange("alpha " + name, value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture));
-            }
+            set { if (EngineHost.Changes(ref shown, value)) EngineHost.SayChange("alpha " + name, value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture)); }
         }
     }
 

@@ -49,6 +49,14 @@ namespace UnityEngine
             if (building == 0) Report?.Invoke(what + " " + value, what);
         }
 
+        /// <summary>Stores a shown value; true when it differs from the one before, so the change is reported.</summary>
+        internal static bool Changes<T>(ref T field, T value)
+        {
+            if (Equals(field, value)) return false;
+            field = value;
+            return true;
+        }
+
         /// <summary>Lets one frame pass: Start, Update, coroutines, Invoke timers, end of frame, then a pending scene load.</summary>
         public static void Frame()
         {

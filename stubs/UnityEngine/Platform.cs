@@ -127,7 +127,8 @@ namespace UnityEngine
         /// <summary>Art and sound are blank placeholders named after the path; text comes from Resources/ in the build output.</summary>
         public static Object Load(string path, Type type)
         {
-            if (loaded.TryGetValue(type.Name + ":" + path, out Object found)) return found;
+            string key = type.Name + ":" + path;
+            if (loaded.TryGetValue(key, out Object found)) return found;
             Object asset;
             if (type == typeof(TextAsset))
             {
@@ -138,7 +139,7 @@ namespace UnityEngine
             }
             else asset = (Object)Activator.CreateInstance(type);
             asset.name = path;
-            return loaded[type.Name + ":" + path] = asset;
+            return loaded[key] = asset;
         }
     }
 

@@ -31,24 +31,14 @@ namespace UnityEngine.UI
         public Color color
         {
             get => tint;
-            set
-            {
-                if (tint.Equals(value)) return;
-                tint = value;
-                EngineHost.SayChange("color " + name, value.ToString());
-            }
+            set { if (EngineHost.Changes(ref tint, value)) EngineHost.SayChange("color " + name, value.ToString()); }
         }
         public bool raycastTarget { get; set; } = true;
 
         public Sprite sprite
         {
             get => shown;
-            set
-            {
-                if (shown == value) return;
-                shown = value;
-                EngineHost.Say("image " + name + " " + (value == null ? "none" : value.name));
-            }
+            set { if (EngineHost.Changes(ref shown, value)) EngineHost.Say("image " + name + " " + (value == null ? "none" : value.name)); }
         }
 
         public void SetNativeSize() { }
@@ -59,50 +49,30 @@ namespace UnityEngine.UI
         private string shown = "";
         private Font face;
         private int size = 14;
+        private Color tint = new Color(0, 0, 0, 1);
 
         public Font font
         {
             get => face;
-            set
-            {
-                if (face == value) return;
-                face = value;
-                EngineHost.Say("font " + name + " " + (value == null ? "none" : value.name));
-            }
+            set { if (EngineHost.Changes(ref face, value)) EngineHost.Say("font " + name + " " + (value == null ? "none" : value.name)); }
         }
 
         public int fontSize
         {
             get => size;
-            set
-            {
-                if (size == value) return;
-                size = value;
-                EngineHost.Say("font size " + name + " " + value);
-            }
+            set { if (EngineHost.Changes(ref size, value)) EngineHost.Say("font size " + name + " " + value); }
         }
-        private Color tint = new Color(0, 0, 0, 1);
 
         public Color color
         {
             get => tint;
-            set
-            {
-                if (tint.Equals(value)) return;
-                tint = value;
-                EngineHost.SayChange("text color " + name, value.ToString());
-            }
+            set { if (EngineHost.Changes(ref tint, value)) EngineHost.SayChange("text color " + name, value.ToString()); }
         }
 
         public string text
         {
             get => shown;
-            set
-            {
-                if (shown == value) return;
-                shown = value;
-                EngineHost.Say("text " + name + " \"" + value + "\"");
-            }
+            set { if (EngineHost.Changes(ref shown, value)) EngineHost.Say("text " + name + " \"" + value + "\""); }
         }
     }
 
