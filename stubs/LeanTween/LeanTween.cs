@@ -78,34 +78,30 @@ public class LeanTween : MonoBehaviour
         return tween;
     }
 
-    public static LTDescr moveLocal(GameObject obj, Vector3 to, float time)
-    {
-        Vector3 from = default;
-        return Add(obj, time, t => obj.transform.localPosition = Vector3.Lerp(from, to, t), () => from = obj.transform.localPosition);
-    }
+    public static LTDescr moveLocal(GameObject obj, Vector3 to, float time) => Towards(obj, time, false, from => to);
 
-    public static LTDescr moveLocalX(GameObject obj, float to, float time)
-    {
-        Vector3 from = default;
-        return Add(obj, time, t => obj.transform.localPosition = new Vector3(Mathf.Lerp(from.x, to, t), from.y, from.z), () => from = obj.transform.localPosition);
-    }
+    public static LTDescr moveLocalX(GameObject obj, float to, float time) => Towards(obj, time, false, from => new Vector3(to, from.y, from.z));
 
-    public static LTDescr moveLocalY(GameObject obj, float to, float time)
-    {
-        Vector3 from = default;
-        return Add(obj, time, t => obj.transform.localPosition = new Vector3(from.x, Mathf.Lerp(from.y, to, t), from.z), () => from = obj.transform.localPosition);
-    }
+    public static LTDescr moveLocalY(GameObject obj, float to, float time) => Towards(obj, time, false, from => new Vector3(from.x, to, from.z));
 
-    public static LTDescr rotateLocal(GameObject obj, Vector3 to, float time)
-    {
-        Vector3 from = default;
-        return Add(obj, time, t => obj.transform.localEulerAngles = Vector3.Lerp(from, to, t), () => from = obj.transform.localEulerAngles);
-    }
+    public static LTDescr rotateLocal(GameObject obj, Vector3 to, float time) => Towards(obj, time, true, from => to);
 
-    public static LTDescr rotateZ(GameObject obj, float to, float time)
+    public static LTDescr rotateZ(GameObject obj, float to, float time) => Towards(obj, time, true, from => new Vector3(from.x, from.y, to));
+
+    /// <summary>Moves or turns obj from where it is when the tween starts to the end made from that start.</summary>
+    private static LTDescr Towards(GameObject obj, float time, bool rotate, Func<Vector3, Vector3> end)
     {
-        Vector3 from = default;
-        return Add(obj, time, t => obj.transform.localEulerAngles = new Vector3(from.x, from.y, Mathf.Lerp(from.z, to, t)), () => from = obj.transform.localEulerAngles);
+        Transform at = obj.transform;
+        Vector3 from = default, to = default;
+        return Add(obj, time, t =>
+        {
+            if (rotate) at.localEulerAngles = Vector3.Lerp(from, to, t);
+            else at.localPosition = Vector3.Lerp(from, to, t);
+        }, () =>
+        {
+            from = rotate ? at.localEulerAngles : at.localPosition;
+            to = end(from);
+        });
     }
 
     public static LTDescr delayedCall(float delay, Action action) => Add(null, 0, null).setDelay(delay).setOnComplete(action);
