@@ -170,10 +170,9 @@ public class ClearManager : MonoBehaviour
             getHeaderText();
             if (HeaderText != null)
             {
-                // Scales from the current value, so every clear in this locale multiplies the
-                // height again: two clears give 2.25.
+                // Sets the height to 1.5 rather than multiplying it, so a second clear keeps it.
                 Vector3 currentScale = HeaderText.transform.localScale;
-                HeaderText.transform.localScale = new Vector3(currentScale.x, currentScale.y * 1.5f, currentScale.z);
+                HeaderText.transform.localScale = new Vector3(currentScale.x, 1.5f, currentScale.z);
             }
         }
         else
@@ -225,7 +224,8 @@ public class ClearManager : MonoBehaviour
     private string getAppUrl(){
         string url = androidAppUrl;
 
-        url = androidAppUrl;
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+            url = iosAppUrl;
         return url;
     }
 

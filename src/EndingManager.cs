@@ -222,13 +222,14 @@ public class EndingManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Returns the Android store URL on every platform; iosAppUrl is never read here.
+    /// Returns the App Store URL on iOS and the Android store URL elsewhere.
     /// </summary>
     string getAppUrl()
     {
 
         string appUrl = androidAppUrl;
-        appUrl = androidAppUrl;
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+            appUrl = iosAppUrl;
         return appUrl;
     }
 

@@ -77,13 +77,12 @@ public class GameOverManager : MonoBehaviour
         SingletonMonoBehaviour<ADManager>.Instance.hideBannerADs();
         setEndImage(endId);
         gameOverPanel.SetActive(true);
-        // The Chinese header is stretched to 1.5 times its height on every call, so a second call
-        // would stretch it again.
+        // The Chinese header is set to 1.5 times its height; a second call keeps it at 1.5.
         if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isChinese()){
             getHeaderText();
             if(HeaderText != null){
                 Vector3 original = HeaderText.transform.localScale;
-                HeaderText.transform.localScale = new Vector3(original.x, original.y*1.5f, original.z);
+                HeaderText.transform.localScale = new Vector3(original.x, 1.5f, original.z);
             }
         }
 
@@ -155,6 +154,11 @@ public class GameOverManager : MonoBehaviour
         {
             Coroutine inter1 = StartCoroutine(SingletonMonoBehaviour<UnityAdsManager>.Instance.showInterAdMovie(UnityAdsManager.AD_MODE.SELECT));
             yield return inter1;
+        }
+        else
+        {
+            // No ad to play: go to stage select as the other taps do.
+            LeanTween.delayedCall(0.5f, selectScene);
         }
     }
 
@@ -236,8 +240,8 @@ public class GameOverManager : MonoBehaviour
         InterAdCount++;
         if(InterAdCount % 3 == 0 && isNetworkOn())
         {
-           // This branch does not call selectScene, so the scene change after the ad is left to
-           // the ad manager.
+           // The scene change after the ad is left to the ad manager; without an ad,
+           // showInterAdMovieSelect calls selectScene itself.
            StartCoroutine(showInterAdMovieSelect()); 
         }else
         {

@@ -171,6 +171,7 @@ public class SP1Action : MonoBehaviour
         obj_pot2.SetActive(false);
         obj_pot.SetActive(true);
         isOpenedPod = false;
+        isPotTapped = false;
     }
 
     public void OnTapPot2()//ポッドをタップした時

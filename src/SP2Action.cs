@@ -251,10 +251,8 @@ public class SP2Action : MonoBehaviour
         SoundControl.Instance.playSE("s_open",false);
         isShelfOpened = false;
         obj_open_shelf_up.SetActive(false);
-        // Hides only the upper panel, three times, while root is hidden; the mid and down panels
-        // keep their active state under an inactive parent.
-        obj_open_shelf_up.SetActive(false);
-        obj_open_shelf_up.SetActive(false);
+        obj_open_shelf_mid.SetActive(false);
+        obj_open_shelf_down.SetActive(false);
         obj_shelf_root.SetActive(false);
     }
 

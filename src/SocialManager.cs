@@ -92,25 +92,27 @@ public class SocialManager : SingletonMonoBehaviour<SocialManager>
             ret = androidAppUrl_EN;
         }
        
-        // This reassignment discards the first lookup, and the second one repeats it, so the
-        // result depends only on the second block.
-        ret = androidAppUrl;
+        // On iOS the second lookup replaces the first with the same locale's App Store link.
+        if (Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            ret = iosAppUrl;
 
-        if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isChineseCH())
-        {
-            ret = androidAppUrl_CN;
-        }
-        else if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isChineseTW())
-        {
-            ret = androidAppUrl_TW;
-        }
-        else if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isKorea())
-        {
-            ret = androidAppUrl_KO;
-        }
-        else if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isEnglish())
-        {
-            ret = androidAppUrl_EN;
+            if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isChineseCH())
+            {
+                ret = iosAppUrl_CN;
+            }
+            else if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isChineseTW())
+            {
+                ret = iosAppUrl_TW;
+            }
+            else if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isKorea())
+            {
+                ret = iosAppUrl_KO;
+            }
+            else if (SingletonMonoBehaviour<LocalizeUtil>.Instance.isEnglish())
+            {
+                ret = iosAppUrl_EN;
+            }
         }
 
         return ret;
@@ -208,7 +210,7 @@ public class SocialManager : SingletonMonoBehaviour<SocialManager>
         yield return img;
 
         //指定のパスに画像を書き込み(persistentDataPathだと引っ張ってこれない)
-        string path = Application.persistentDataPath + "CL.png";
+        string path = Application.persistentDataPath + "/CL.png";
 
         // This overwrites the previous share image at the same path each time.
         System.IO.File.WriteAllBytes(path, img.bytes);

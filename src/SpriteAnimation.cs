@@ -39,10 +39,10 @@ public class SpriteAnimation : MonoBehaviour
 
         while(true)
         {
-            // The delay comes before the frame it indexes, so intervals needs at least clip.Length
-            // entries; after wrapping, frame 0 shows with no wait.
-            if (currentClip < clip.Length)
-                yield return new WaitForSeconds(intervals[currentClip]);
+            // Each frame stays for its own interval before the next one, the last one included, so
+            // intervals needs at least clip.Length entries; frame 0 shows at once.
+            if (currentClip > 0)
+                yield return new WaitForSeconds(intervals[currentClip - 1]);
 
             if(currentClip >= clip.Length)
             {

@@ -286,7 +286,7 @@ public class Stage12Action :  MonoBehaviour
     }
     IEnumerator doWater()
     {
-        gameOverlap.SetActive(false);
+        gameOverlap.SetActive(true);
         obj_player16.SetActive(true);
         SoundControl.Instance.playSE("s_water", false);
         yield return new WaitForSeconds(2.0f);

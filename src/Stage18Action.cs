@@ -251,8 +251,8 @@ public class Stage18Action : MonoBehaviour
         {
             obj_box21.SetActive(false);
             obj_box22.SetActive(true);
-            // The drink is shown with the open box, so closing the box hides it again.
-            obj_drink.SetActive(true);
+            // The drink is shown with the open box until it is taken; closing the box hides it again.
+            obj_drink.SetActive(!hasDrink);
             obj_box_dummy.SetActive(true);
             isBox2Opened = true;
         }
@@ -332,8 +332,8 @@ public class Stage18Action : MonoBehaviour
         SoundControl.Instance.playSE("s_open", false);
         isShelfOpened = false;
         obj_open_shelf_up.SetActive(false);
-        obj_open_shelf_up.SetActive(false);
-        obj_open_shelf_up.SetActive(false);
+        obj_open_shelf_mid.SetActive(false);
+        obj_open_shelf_down.SetActive(false);
         obj_shelf_root.SetActive(false);
     }
 
@@ -464,9 +464,11 @@ public class Stage18Action : MonoBehaviour
             itemManager.OnTappedItem("item/3dglass");
             itemManager.getItemPopup("m105_3dglasses_pop");
         }
-        // Runs even right after the 3D glasses popup opens, so taps are unblocked while that popup
-        // is visible.
-        gameOverlap.SetActive(false);
+        // Skipped while the 3D glasses popup is open, so taps stay blocked until its OK.
+        else
+        {
+            gameOverlap.SetActive(false);
+        }
         if(itemManager.tappedItem == "item/drink")
         {
             drinkManager.OnGetDrink();

@@ -191,14 +191,13 @@ public class Stage20Action : MonoBehaviour
             id = 2;
         }
 
-        // Only indexes 0 and 1 are hidden here, but id can reach 2, so both item arrays need at
-        // least three entries or index 2 throws when the fish is used.
-        for (int i = 0; i < 2; i++) {
+        // All three item frames are hidden here, so both item arrays need at least three entries.
+        for (int i = 0; i < 3; i++) {
             obj_anim_item1[i].SetActive(false);
             obj_anim_item2[i].SetActive(false);
         }
-        // The key is hidden before the whale animation, so it stays invisible until something else
-        // shows it again.
+        // The key is hidden during the whale animation and shown again after it if it was there.
+        bool isKeyShown = obj_key.activeSelf;
         obj_key.SetActive(false);
         obj_whale.SetActive(false);
         obj_whale2.SetActive(true);
@@ -251,6 +250,7 @@ public class Stage20Action : MonoBehaviour
         obj_a10_5.SetActive(false);
         obj_anim_item1[id].SetActive(true);
         obj_anim_item2[id].SetActive(false);
+        obj_key.SetActive(isKeyShown);
 
 
         // Bait (id 0) ends the game. Bone and fish only take down gameOverlap so input is allowed

@@ -284,8 +284,8 @@ public class Stage23Action : MonoBehaviour {
 		SoundControl.Instance.playSE ("s_open", false);
 		isShelfOpened = false;
 		obj_open_shelf_up.SetActive (false);
-		obj_open_shelf_up.SetActive (false);
-		obj_open_shelf_up.SetActive (false);
+		obj_open_shelf_mid.SetActive (false);
+		obj_open_shelf_down.SetActive (false);
 		obj_shelf_root.SetActive (false);
 	}
 

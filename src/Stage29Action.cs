@@ -41,6 +41,7 @@ public class Stage29Action : MonoBehaviour
     [SerializeField] Sprite image_boss2; //奥の棚タップ画像
 
     //itemImage
+    [SerializeField] Sprite itemImgKey;//<allow item(key)>
     [SerializeField] Sprite itemImgNet;//<allow item(fishnet)>
     [SerializeField] Sprite itemImgFlower;//<allow item(flower)>
     [SerializeField] Sprite itemImgFlowerVase;//<allow item(vase)>
@@ -409,6 +410,12 @@ public class Stage29Action : MonoBehaviour
             if (tmp.activeSelf && itemManager.itemList[i] == "ITEM_NONE")
             {
                 tmp.SetActive(false);
+            }
+            else if (itemManager.itemList[i] == "item/key")
+            {
+                tmp.GetComponent<Image>().sprite = itemImgKey;
+                tmp.tag = "item/key";
+                tmp.SetActive(true);
             }
             else if (itemManager.itemList[i] == "item/fishingnet")
             {

@@ -289,8 +289,8 @@ public class Stage4Action : MonoBehaviour
 	private void CheckAnim()
 	{
 		// Needs both the fan running and the hera used, in either order; the check runs after each
-		// one.
-		if (isRemoconUsed && isHeraUsed)
+		// one, and the smoke plays only once.
+		if (isRemoconUsed && isHeraUsed && !isAnim1Played)
 		{
 			StartCoroutine(startAnim1());
 		}

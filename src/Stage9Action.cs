@@ -150,8 +150,8 @@ public class Stage9Action : MonoBehaviour {
 	}
 
 	public void OnTapDrink(){
-		// Unlike the other pickups this does not raise the overlap, but onTapItemGetOk still
-		// lowers it.
+		// Like the other pickups this raises the overlap, and onTapItemGetOk lowers it.
+		gameOverlap.SetActive(true);
 		obj_drink.SetActive(false);
 		hasDrink = true;
 		SoundControl.Instance.playSE ("s_get");

@@ -4,7 +4,7 @@ using Xunit;
 public class AnimationTests : Play
 {
     [Fact]
-    public void AFrameAnimationShowsEachFrameAfterItsIntervalThenFinishes()
+    public void AFrameAnimationShowsEachFrameForItsIntervalThenFinishes()
     {
         Start("stage6");
         var animation = GameObject.Find("obj_goat").GetComponent<SpriteAnimation>();
@@ -14,11 +14,11 @@ public class AnimationTests : Play
         animation.onFinished = () => finished = true;
         animation.StartCoroutine(animation.StartAnimation());
 
-        string first = Moves("wait 0.1");
-        Assert.Contains("image obj_goat frame1", first);
-        Assert.DoesNotContain("frame2", first);
+        Assert.DoesNotContain("frame2", Moves("wait 0.05"));
+        Assert.Contains("image obj_goat frame1", Shown);
+        Assert.Contains("image obj_goat frame2", Moves("wait 0.1"));
         Assert.False(finished);
-        Assert.Contains("image obj_goat frame2", Moves("wait 0.2"));
+        Moves("wait 0.2");
         Assert.True(finished);
     }
 }

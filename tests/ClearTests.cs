@@ -67,6 +67,18 @@ public class ClearTests : Play
     {
         Start("stage2");
         Assert.Contains("open https://play.google.com/store/apps/details?id=", Moves("tap ClearManager.onTapReview"));
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Assert.Contains("open https://itunes.apple.com/", Moves("tap ClearManager.onTapReview"));
+    }
+
+    [Fact]
+    public void TheChineseHeaderStaysOneAndAHalfHighAfterASecondClear()
+    {
+        Application.systemLanguage = SystemLanguage.ChineseSimplified;
+        Start("stage2");
+        Clear(1, 2);
+        Clear(1, 2);
+        Assert.Equal(1.5f, GameObject.FindGameObjectWithTag("CL/headertext").transform.localScale.y);
     }
 
     [Fact]

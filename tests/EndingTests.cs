@@ -41,6 +41,9 @@ public class EndingTests : Play
         Assert.Contains("analytics PushEndReviewYes", shown);
         Assert.Contains("open https://play.google.com/store/apps/details?id=", shown);
         Assert.Contains("scene title", shown);
+        ToReview();
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Assert.Contains("open https://itunes.apple.com/", Moves("tap onTapReviewOK"));
     }
 
     [Fact]

@@ -57,6 +57,16 @@ public class GameOverTests : Play
     }
 
     [Fact]
+    public void WithNoAdToPlayTheThirdOtherStageStillGoesToSelect()
+    {
+        Start("stage2");
+        Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        UnityAdsManager.rewardReady = false;
+        NextOtherStageTapIsThird();
+        Assert.Contains("scene select", Moves("tap GameOverManager.OnTapOtherStage", "wait 0.5"));
+    }
+
+    [Fact]
     public void OfflineTheThirdOtherStageWaitsAsAnyOther()
     {
         Start("stage2");

@@ -15,6 +15,8 @@ public abstract class Play : IDisposable
     {
         UnityEngine.Application.systemLanguage = UnityEngine.SystemLanguage.Japanese;
         UnityEngine.Application.internetReachability = UnityEngine.NetworkReachability.NotReachable;
+        UnityEngine.Application.platform = UnityEngine.RuntimePlatform.Android;
+        UnityAdsManager.rewardReady = true;
         UnityEngine.Screen.width = 1080;
         UnityEngine.Screen.height = 1920;
     }

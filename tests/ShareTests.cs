@@ -18,9 +18,18 @@ public class ShareTests : Play
         Start("stage2");
         string shown = Moves("tap SocialManager.shareTwitterAtClear 2", "wait 1.1");
         Assert.Contains("\n" + words + Store, shown);
-        string copy = Application.persistentDataPath + "CL.png";
+        string copy = Path.Combine(Application.persistentDataPath, "CL.png");
         Assert.Contains("picture " + copy, shown);
         Assert.Equal(File.ReadAllBytes(Path.Combine(Application.streamingAssetsPath, "share", "sns_safe_" + picture + ".png")), File.ReadAllBytes(copy));
+    }
+
+    [Fact]
+    public void OnIPhoneTheShareGivesTheAppStoreAddressOfTheLanguage()
+    {
+        Application.systemLanguage = SystemLanguage.English;
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Start("stage2");
+        Assert.Contains("\nDL→ https://itunes.apple.com/us/app/", Moves("tap SocialManager.shareLineAtClear 2"));
     }
 
     [Fact]

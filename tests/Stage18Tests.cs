@@ -31,6 +31,14 @@ public class Stage18Tests : Play
     }
 
     [Fact]
+    public void TheTakenDrinkIsNotInTheReopenedBox()
+    {
+        Start("stage18");
+        Moves("tap OnTapBox2", "tap OnTapDrink", "tap onTapItemGetOk");
+        Assert.DoesNotContain("show obj_drink", Moves("tap OnTapBox2", "tap OnTapBox2"));
+    }
+
+    [Fact]
     public void TwoPartsMakeNoGlasses()
     {
         Start("stage18");

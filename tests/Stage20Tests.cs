@@ -43,6 +43,14 @@ public class Stage20Tests : Play
     }
 
     [Fact]
+    public void TheKeyIsBackAfterTheWhaleIsFed()
+    {
+        Start("stage20");
+        Moves("tap OnTapLocker 0", "tap OnTapFishBone", "tap onTapItemGetOk", "drop item/fishbone obj_whale", "wait 3.5");
+        Assert.True(GameObject.Find("obj_key").activeSelf);
+    }
+
+    [Fact]
     public void TheTankHoldsOneFish()
     {
         Start("stage20");

@@ -21,6 +21,14 @@ public class Stage29Tests : Play
     }
 
     [Fact]
+    public void TheKeyGoesInTheBagAndOpensTheDoor()
+    {
+        Start("stage29");
+        Assert.Contains("image item1 itemImgKey", Moves("tap OnTapKey", "tap onTapItemGetOk"));
+        Assert.Contains("image clearImage ClearScene/CL13", Moves("drop item/key Image_door", "tap onTapLockedDoor", "wait 1"));
+    }
+
+    [Fact]
     public void TheBeeStingsWhoLeavesWithoutCatchingIt()
     {
         Start("stage29");

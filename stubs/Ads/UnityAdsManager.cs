@@ -9,7 +9,10 @@ public class UnityAdsManager : SingletonMonoBehaviour<UnityAdsManager>
 
     public bool CanPlay() => true;
 
-    public bool CanPlayReward() => true;
+    /// <summary>Settable for tests, as an ad that isn't loaded.</summary>
+    public static bool rewardReady = true;
+
+    public bool CanPlayReward() => rewardReady;
 
     public IEnumerator showInterAdMovie(AD_MODE mode)
     {

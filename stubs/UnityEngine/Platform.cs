@@ -15,6 +15,8 @@ namespace UnityEngine
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
+    public enum RuntimePlatform { Android, IPhonePlayer }
+
     public static class Application
     {
         private static SystemLanguage? language;
@@ -30,11 +32,15 @@ namespace UnityEngine
         /// <summary>These machines are offline; settable for tests.</summary>
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.NotReachable;
 
+        /// <summary>Runs as Android; settable for tests.</summary>
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+
         public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 
+        /// <summary>Made on first use, as a device's data folder always exists.</summary>
         public static string persistentDataPath
         {
-            get => dataPath ?? Path.Combine(AppContext.BaseDirectory, "persistent");
+            get => Directory.CreateDirectory(dataPath ?? Path.Combine(AppContext.BaseDirectory, "persistent")).FullName;
             set => dataPath = value;
         }
 
@@ -102,7 +108,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value)
         {
             Values()[key] = value;
-            Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllLines(FilePath, values.Select(p => p.Key + "\t" + p.Value));
         }
     }
