@@ -180,8 +180,7 @@ public class Stage26Action : MonoBehaviour
         }
     }
     /// <summary>
-    /// The up object is hidden three times here. The mid and down sections are hidden only through
-    /// their shared parent, obj_shelf_root.
+    /// Hides the up, mid and down sections and their shared parent, obj_shelf_root.
     /// </summary>
     public void OnTapOpenedShelf()
     {
