@@ -37,11 +37,11 @@ namespace UnityEngine
 
         public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 
-        /// <summary>Made on first use, as a device's data folder always exists.</summary>
+        /// <summary>Made when first read or set, as a device's data folder always exists.</summary>
         public static string persistentDataPath
         {
-            get => Directory.CreateDirectory(dataPath ?? Path.Combine(AppContext.BaseDirectory, "persistent")).FullName;
-            set => dataPath = value;
+            get => dataPath ??= Directory.CreateDirectory(Path.Combine(AppContext.BaseDirectory, "persistent")).FullName;
+            set => dataPath = Directory.CreateDirectory(value).FullName;
         }
 
         public static void OpenURL(string url) => EngineHost.Say("open " + url);
