@@ -449,17 +449,17 @@ public class Stage14Action : MonoBehaviour
     void addItem(string item)
     {
 
-        bool flag = false;
+        bool isAdded = false;
         for (int i = 0; i < itemManager.itemList.Count; i++)
         {
             if (itemManager.itemList[i] != null && itemManager.itemList[i] == "ITEM_NONE")
             {
                 itemManager.itemList[i] = item;
-                flag = true;
+                isAdded = true;
                 break;
             }
         }
-        if (flag == false)
+        if (isAdded == false)
         {
             itemManager.itemList.Add(item);
         }

@@ -466,7 +466,7 @@ public class Stage17Action : MonoBehaviour
 
 	private void addItem(string item)
 	{
-		bool flg = false;
+		bool isAdded = false;
         for (int i = 0; i < itemManager.itemList.Count; i++)
         {
             // Empty slots are reused first so a picked-up item fills the earliest gap left by
@@ -474,14 +474,14 @@ public class Stage17Action : MonoBehaviour
             if (itemManager.itemList[i] != null && itemManager.itemList[i] == "ITEM_NONE")
             {
                 itemManager.itemList[i] = item;
-                flg = true;
+                isAdded = true;
                 break;
             }
         }
 
         // With no free slot the list grows; ResetItemList only has five display objects, so a
         // sixth entry shares item5's object.
-        if (!flg)
+        if (!isAdded)
         {
             itemManager.itemList.Add(item);
         }

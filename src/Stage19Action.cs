@@ -412,17 +412,17 @@ public class Stage19Action : MonoBehaviour
     /// </summary>
     void addItem(string item)
     {
-        bool canAdd = false;
+        bool isAdded = false;
         for (int i = 0; i < itemManager.itemList.Count; i++)
         {
             if (itemManager.itemList[i] != null && itemManager.itemList[i] == "ITEM_NONE")
             {
                 itemManager.itemList[i] = item;
-                canAdd = true;
+                isAdded = true;
                 break;
             }
         }
-        if (!canAdd)
+        if (!isAdded)
         {
             itemManager.itemList.Add(item);
         }

@@ -617,7 +617,7 @@ public class Stage22Action : MonoBehaviour
     /// <param name="item"></param>
     private void addItem(string item)
     {
-        bool isNone = false;
+        bool isAdded = false;
         for (int i = 0; i < itemManager.itemList.Count; i++)
         {
             // Reuses the first "ITEM_NONE" hole so a deleted item's slot is refilled before the
@@ -626,11 +626,11 @@ public class Stage22Action : MonoBehaviour
             if (itemManager.itemList[i] != null && itemManager.itemList[i] == "ITEM_NONE")
             {
                 itemManager.itemList[i] = item;
-                isNone = true;
+                isAdded = true;
                 break;
             }
         }
-        if (!isNone)
+        if (!isAdded)
         {
             // No hole was found, so the list grows by one and the item lands in the next display
             // slot.

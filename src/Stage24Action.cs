@@ -451,7 +451,7 @@ public class Stage24Action : MonoBehaviour
     //アイテムをリストに追加
     private void addItem(string item)
     {
-        bool _flg = false;
+        bool isAdded = false;
         for(int i = 0; i < itemManager.itemList.Count; i++)
         {
             // Reuses the first freed slot before appending, so emptied slots are refilled in order
@@ -459,12 +459,12 @@ public class Stage24Action : MonoBehaviour
             if(itemManager.itemList[i] != null && itemManager.itemList[i] == "ITEM_NONE")
             {
                 itemManager.itemList[i] = item;
-                _flg = true;
+                isAdded = true;
                 break;
             }
         }
 
-        if(_flg == false)
+        if(isAdded == false)
         {
             itemManager.itemList.Add(item);
         }

@@ -398,17 +398,17 @@ public class Stage25Action : MonoBehaviour {
     /// </summary>
     private void addItem(string item)
     {
-        bool isEmptyItemGet = false;
+        bool isAdded = false;
         for (int i = 0; i < itemManager.itemList.Count; i++)
         {
             if (itemManager.itemList[i] != null && itemManager.itemList[i] == "ITEM_NONE")
             {
                 itemManager.itemList[i] = item;
-                isEmptyItemGet = true;
+                isAdded = true;
                 break;
             }
         }
-        if (!isEmptyItemGet)
+        if (!isAdded)
         {
             itemManager.itemList.Add(item);
         }

@@ -454,17 +454,17 @@ public void OnTapHole()
     /// </summary>
     void addItem(string item)
     {
-        bool flg = false;
+        bool isAdded = false;
         for (int i = 0; i < itemManager.itemList.Count; i++)
         {
             if (itemManager.itemList[i] != null && itemManager.itemList[i] == "ITEM_NONE")
             {
                 itemManager.itemList[i] = item;
-                flg = true;
+                isAdded = true;
                 break;
             }
         }
-        if (!flg)
+        if (!isAdded)
         {
             itemManager.itemList.Add(item);
         }

@@ -375,7 +375,7 @@ public class Stage30Action : MonoBehaviour
 	}
 	private void addItem(string item)
 	{
-		bool putFlg = false;
+		bool isAdded = false;
 		// Fills the first "ITEM_NONE" slot and appends only when there is none, so slot order
 		// holds across deletes.
 		for (int i = 0; i < itemManager.itemList.Count; i++)
@@ -385,12 +385,12 @@ public class Stage30Action : MonoBehaviour
 				if (itemManager.itemList[i] == "ITEM_NONE")
 				{
 					itemManager.itemList[i] = item;
-					putFlg = true;
+					isAdded = true;
 					break;
 				}
 			}
 		}
-		if (!putFlg)
+		if (!isAdded)
 		{
 			itemManager.itemList.Add(item);
 		}

@@ -301,7 +301,7 @@ public class Stage3Action : MonoBehaviour
 	}
 	private void addItem(string item)
 	{
-		bool putFlg = false;
+		bool isAdded = false;
 		for (int i = 0; i < itemManager.itemList.Count; i++)
 		{
 			if (itemManager.itemList[i] != null)
@@ -309,12 +309,12 @@ public class Stage3Action : MonoBehaviour
 				if (itemManager.itemList[i] == "ITEM_NONE")
 				{
 					itemManager.itemList[i] = item;
-					putFlg = true;
+					isAdded = true;
 					break;
 				}
 			}
 		}
-		if (!putFlg)
+		if (!isAdded)
 		{
 			itemManager.itemList.Add(item);
 		}

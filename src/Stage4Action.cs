@@ -434,7 +434,7 @@ public class Stage4Action : MonoBehaviour
 
 	private void addItem(string item)
 	{
-		bool isEmpty = false;
+		bool isAdded = false;
 		for (int i = 0; i < itemManager.itemList.Count; i++)
 		{
 			// Reuses the first "ITEM_NONE" slot so items fill gaps left by deleteItem; the list
@@ -442,12 +442,12 @@ public class Stage4Action : MonoBehaviour
 			if (itemManager.itemList[i] != null && itemManager.itemList[i] == "ITEM_NONE")
 			{
 				itemManager.itemList[i] = item;
-				isEmpty = true;
+				isAdded = true;
 				break;
 			}
 		}
 
-		if (!isEmpty)
+		if (!isAdded)
 		{
 			itemManager.itemList.Add(item);
 		}

@@ -313,19 +313,19 @@ public class Stage5Action : MonoBehaviour
 
 	private void addItem(string item)
 	{
-		bool isEmpty = false;
+		bool isAdded = false;
 		for (int i = 0; i < itemManager.itemList.Count; i++)
 		{
 			// Fills the first gap; the list grows only when there is none.
 			if (itemManager.itemList[i] != null && itemManager.itemList[i] == "ITEM_NONE")
 			{
 				itemManager.itemList[i] = item;
-				isEmpty = true;
+				isAdded = true;
 				break;
 			}
 		}
 
-		if (!isEmpty)
+		if (!isAdded)
 		{
 			itemManager.itemList.Add(item);
 		}
