@@ -204,9 +204,9 @@ public class ClearManager : MonoBehaviour
 
     private void getHeaderText() {
         if(HeaderText == null) {
-            GameObject parent = GameObject.FindGameObjectWithTag ("CL/headertext");
-            if(parent != null) {
-                HeaderText = parent.GetComponent<Text> ();
+            GameObject textObj = GameObject.FindGameObjectWithTag ("CL/headertext");
+            if(textObj != null) {
+                HeaderText = textObj.GetComponent<Text> ();
             }
         }
     }

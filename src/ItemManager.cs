@@ -165,8 +165,8 @@ public class ItemManager : MonoBehaviour
 			return true;
 		}
 		// A missing key reads as 0, meaning not owned; setItemOwnStatus only ever writes 1.
-		int ownIndex = PlayerPrefs.GetInt("ITEM_OWN_" + itemName, 0);
-		if (ownIndex == 0) {
+		int ownStatus = PlayerPrefs.GetInt("ITEM_OWN_" + itemName, 0);
+		if (ownStatus == 0) {
 			return false;
 		}
 		else {

@@ -9,8 +9,8 @@ public class SafeAreaItems : MonoBehaviour
     {
         // Long side over short side, so it gives the same result in portrait and landscape;
         // 1080x2340 gives about 2.17.
-        float gcd = (float)Mathf.Max(Screen.width, Screen.height) / Mathf.Min(Screen.width, Screen.height);
-        if (gcd > 2.15f) {
+        float aspectRatio = (float)Mathf.Max(Screen.width, Screen.height) / Mathf.Min(Screen.width, Screen.height);
+        if (aspectRatio > 2.15f) {
             float disp_offset = 72.0f + offset;
             // Same scaling as SafeArea; 72 plus the inspector offset is in screen pixels before
             // scaling.

@@ -25,18 +25,18 @@ public class SelectStageSwipe : MonoBehaviour
             scrollRect = GameObject.Find("Scroll View").GetComponent<SnapScrollRect>();
         }
 
-        Vector2 snapUnit = finger.SwipeScreenDelta;
+        Vector2 swipeDelta = finger.SwipeScreenDelta;
 
         int nowSnap = scrollRect.hIndex;
         // A swipe counts as horizontal only when its x movement outweighs its y movement; a
         // leftward drag advances the page, capped at index 2.
-        if (snapUnit.x < -Mathf.Abs(snapUnit.y) && nowSnap < 2)
+        if (swipeDelta.x < -Mathf.Abs(swipeDelta.y) && nowSnap < 2)
         {
             // To Left
             scrollRect.ScrollTo(nowSnap + 1, 0);
         }
         // A rightward drag goes back a page, never below index 0.
-        if (snapUnit.x > Mathf.Abs(snapUnit.y) && nowSnap > 0)
+        if (swipeDelta.x > Mathf.Abs(swipeDelta.y) && nowSnap > 0)
         {
             // To Right
             scrollRect.ScrollTo(nowSnap - 1, 0);

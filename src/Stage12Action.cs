@@ -70,8 +70,8 @@ public class Stage12Action :  MonoBehaviour
         {
             // A StageManager is created only when none exists yet, so that doClear can later read
             // Instance.StageNumber even when this stage is the first scene loaded.
-            GameObject StageManager = new GameObject("StageManager");
-            StageManager.AddComponent<global::StageManager>();
+            GameObject stageManager = new GameObject("StageManager");
+            stageManager.AddComponent<StageManager>();
         }
     }
 

@@ -57,8 +57,8 @@ public class Stage13Action :  MonoBehaviour
 		//初回起動時にステージマネージャーを生成
         if (SingletonMonoBehaviour<StageManager>.Instance == null)
 		{
-			GameObject StageManager = new GameObject("StageManager");
-			StageManager.AddComponent<global::StageManager>();
+			GameObject stageManager = new GameObject("StageManager");
+			stageManager.AddComponent<StageManager>();
 		}
 	}
 

@@ -119,10 +119,10 @@ public class Stage19Action : MonoBehaviour
 
     public void Awake()
     {
-        if (SingletonMonoBehaviour<global::StageManager>.Instance == null)
+        if (SingletonMonoBehaviour<StageManager>.Instance == null)
         {
-            GameObject m_gameObject = new GameObject("StageManager");
-            m_gameObject.AddComponent<global::StageManager>();
+            GameObject stageManager = new GameObject("StageManager");
+            stageManager.AddComponent<StageManager>();
         }
     }
 

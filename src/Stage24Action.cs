@@ -67,8 +67,8 @@ public class Stage24Action : MonoBehaviour
         // StageNumber can be read later on a clear.
         if(SingletonMonoBehaviour<StageManager>.Instance == null)
         {
-            var _stage = new GameObject("StageManager");
-            _stage.AddComponent<StageManager>();
+            var stageManager = new GameObject("StageManager");
+            stageManager.AddComponent<StageManager>();
         }
 
         // Starts with the drink panel hidden; it is shown only through drinkManager after the

@@ -65,8 +65,8 @@ public class Stage30Action : MonoBehaviour
 		// stage clears.
 		if (SingletonMonoBehaviour<StageManager>.Instance == null)
 		{
-			GameObject context = new GameObject("StageManager");
-			context.AddComponent<StageManager>();
+			GameObject stageManager = new GameObject("StageManager");
+			stageManager.AddComponent<StageManager>();
 		}
 	}
 	private void OnDisable()

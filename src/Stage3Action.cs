@@ -50,8 +50,8 @@ public class Stage3Action : MonoBehaviour
 	{
 		if (SingletonMonoBehaviour<StageManager>.Instance == null)
 		{
-			GameObject context = new GameObject("StageManager");
-			context.AddComponent<StageManager>();
+			GameObject stageManager = new GameObject("StageManager");
+			stageManager.AddComponent<StageManager>();
 		}
 	}
 	private void OnDisable()

@@ -75,8 +75,8 @@ public class Stage8Action : MonoBehaviour {
 		// Creates a StageManager when none exists yet, so the clear call in onTapDoor can read
 		// StageNumber even when this stage is started directly.
 		if (SingletonMonoBehaviour<StageManager>.Instance == null) {
-			GameObject load = new GameObject ("StageManager");
-			load.AddComponent<StageManager> ();
+			GameObject stageManager = new GameObject ("StageManager");
+			stageManager.AddComponent<StageManager> ();
 		}
 	}
 	void OnDisable () {
@@ -84,9 +84,9 @@ public class Stage8Action : MonoBehaviour {
 	void OnEnable () {
 		// Item drops are routed here through ActionManager; if no object carries the Manager tag,
 		// ItemUseAction is never registered and using items does nothing.
-		GameObject ibo = GameObject.FindGameObjectWithTag ("Manager");
-		if (ibo != null) {
-			ibo.GetComponent<ActionManager> ().AddAction (ItemUseAction);		}
+		GameObject manager = GameObject.FindGameObjectWithTag ("Manager");
+		if (manager != null) {
+			manager.GetComponent<ActionManager> ().AddAction (ItemUseAction);		}
 	}
 
 

@@ -60,16 +60,16 @@ public class Stage9Action : MonoBehaviour {
 
 	public void Awake () {
 		if (SingletonMonoBehaviour<StageManager>.Instance == null) {
-			GameObject load = new GameObject ("StageManager");
-			load.AddComponent<StageManager> ();
+			GameObject stageManager = new GameObject ("StageManager");
+			stageManager.AddComponent<StageManager> ();
 		}
 	}
 	void OnDisable () {
 	}
 	void OnEnable () {
-		GameObject ibo = GameObject.FindGameObjectWithTag ("Manager");
-		if (ibo != null) {
-			ibo.GetComponent<ActionManager> ().AddAction (ItemUseAction);		}
+		GameObject manager = GameObject.FindGameObjectWithTag ("Manager");
+		if (manager != null) {
+			manager.GetComponent<ActionManager> ().AddAction (ItemUseAction);		}
 	}
 
 	//像でゲームオーバー
