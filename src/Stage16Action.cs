@@ -35,7 +35,7 @@ public class Stage16Action : MonoBehaviour
 
     private bool isKeyDropToDoor = false; // 鍵をドアにドラッグ&ドロップしたかどうかを表すフラグ
     private bool isShelfOpened = false; // 食器棚が開いているかどうかを表すフラグ
-    private bool hashRemocon = false; // リモコンを取得したかどうかを表すフラグ
+    private bool hasRemocon = false; // リモコンを取得したかどうかを表すフラグ
     private bool hasOrange = false; // オレンジを取得したかどうかを表すフラグ
     private bool isRemoconUsed = false; // テレビがついているかどうかを表すフラグ
     private bool isOrangeUsed = false; // オレンジをコタツに置いたかどうかを表すフラグ
@@ -144,7 +144,7 @@ public class Stage16Action : MonoBehaviour
         gameOverlap.SetActive(true);
         obj_remocon.SetActive(false);       // リモコン削除    
         SoundControl.Instance.playSE("s_get", false);       
-        hashRemocon = true;    // リモコン取得フラグをtrueにする        
+        hasRemocon = true;    // リモコン取得フラグをtrueにする        
         itemManager.OnTappedItem("item/remocon2");
         itemManager.getItemPopup("m96_remocon2_pop");       
     }

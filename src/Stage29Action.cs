@@ -399,23 +399,23 @@ public class Stage29Action : MonoBehaviour
         Debug.Log("itemListLength:" + itemManager.itemList.Count);
 #endif
 
-        GameObject tmp = itemManager.item1;
+        GameObject item = itemManager.item1;
         for (int i = 0; i < itemManager.itemList.Count; i++)
         {
-            if (i == 0) tmp = itemManager.item1;
-            if (i == 1) tmp = itemManager.item2;
-            if (i == 2) tmp = itemManager.item3;
-            if (i == 3) tmp = itemManager.item4;
-            if (i == 4) tmp = itemManager.item5;
-            if (tmp.activeSelf && itemManager.itemList[i] == "ITEM_NONE")
+            if (i == 0) item = itemManager.item1;
+            if (i == 1) item = itemManager.item2;
+            if (i == 2) item = itemManager.item3;
+            if (i == 3) item = itemManager.item4;
+            if (i == 4) item = itemManager.item5;
+            if (item.activeSelf && itemManager.itemList[i] == "ITEM_NONE")
             {
-                tmp.SetActive(false);
+                item.SetActive(false);
             }
             else if (itemManager.itemList[i] == "item/key")
             {
-                tmp.GetComponent<Image>().sprite = itemImgKey;
-                tmp.tag = "item/key";
-                tmp.SetActive(true);
+                item.GetComponent<Image>().sprite = itemImgKey;
+                item.tag = "item/key";
+                item.SetActive(true);
             }
             else if (itemManager.itemList[i] == "item/fishingnet")
             {
@@ -423,35 +423,35 @@ public class Stage29Action : MonoBehaviour
                 Debug.Log("itemNum:" + i);
 #endif
 
-                tmp.GetComponent<Image>().sprite = itemImgNet;
-                tmp.tag = "item/fishingnet";
-                tmp.SetActive(true);
+                item.GetComponent<Image>().sprite = itemImgNet;
+                item.tag = "item/fishingnet";
+                item.SetActive(true);
             }
             else if (itemManager.itemList[i] == "item/flower")
             {
 #if UNITY_EDITOR
                 Debug.Log("itemNum:" + i);
 #endif
-                tmp.GetComponent<Image>().sprite = itemImgFlower;
-                tmp.tag = "item/flower";
-                tmp.SetActive(true);
+                item.GetComponent<Image>().sprite = itemImgFlower;
+                item.tag = "item/flower";
+                item.SetActive(true);
             }
             else if (itemManager.itemList[i] == "item/vase")
             {
 #if UNITY_EDITOR
                 Debug.Log("itemNum:" + i);
 #endif
-                tmp.GetComponent<Image>().sprite = itemImgFlowerVase;
-                tmp.tag = "item/vase";
-                tmp.SetActive(true);
+                item.GetComponent<Image>().sprite = itemImgFlowerVase;
+                item.tag = "item/vase";
+                item.SetActive(true);
             }
             else if (itemManager.itemList[i] == "item/coin50")
             {
 #if UNITY_EDITOR
                 Debug.Log("itemNum:" + i);
 #endif
-                tmp.tag = "item/coin50";
-                tmp.SetActive(true);
+                item.tag = "item/coin50";
+                item.SetActive(true);
             }
         }
     }

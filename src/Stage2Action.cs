@@ -167,26 +167,26 @@ public class Stage2Action : MonoBehaviour
         Debug.Log("itemListLength:" + itemManager.itemList.Count);
 #endif
 
-        GameObject tmp = itemManager.item1;
+        GameObject item = itemManager.item1;
         for (int i = 0; i < itemManager.itemList.Count; i++)
         {
-            if (i == 0) tmp = itemManager.item1;
-            if (i == 1) tmp = itemManager.item2;
-            if (i == 2) tmp = itemManager.item3;
-            if (i == 3) tmp = itemManager.item4;
-            if (i == 4) tmp = itemManager.item5;
-            if (tmp.activeSelf && itemManager.itemList[i] == "ITEM_NONE")
+            if (i == 0) item = itemManager.item1;
+            if (i == 1) item = itemManager.item2;
+            if (i == 2) item = itemManager.item3;
+            if (i == 3) item = itemManager.item4;
+            if (i == 4) item = itemManager.item5;
+            if (item.activeSelf && itemManager.itemList[i] == "ITEM_NONE")
             {
-                tmp.SetActive(false);
+                item.SetActive(false);
             }
             else if (itemManager.itemList[i] == "item/key")
             {
 #if UNITY_EDITOR
                 Debug.Log("itemNum:" + i);
 #endif
-                tmp.GetComponent<Image>().sprite = itemKey;
-                tmp.tag = "item/key";
-                tmp.SetActive(true);
+                item.GetComponent<Image>().sprite = itemKey;
+                item.tag = "item/key";
+                item.SetActive(true);
             }
         }
     }

@@ -58,7 +58,7 @@ public class Stage4Action : MonoBehaviour
 	[System.NonSerialized]
 	private bool hasKey;
 	[System.NonSerialized]
-	private bool hashRemocon;
+	private bool hasRemocon;
 	[System.NonSerialized]
 	private bool hasHera;
 
@@ -160,7 +160,7 @@ public class Stage4Action : MonoBehaviour
 		gameOverlap.SetActive(true);
 		obj_remocon.SetActive(false);
 		SoundControl.Instance.playSE("s_get");
-		hashRemocon = true;
+		hasRemocon = true;
 		itemManager.OnTappedItem("item/remocon");
 		itemManager.getItemPopup("m20_remocon_pop");
 	}

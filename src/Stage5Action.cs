@@ -39,7 +39,7 @@ public class Stage5Action : MonoBehaviour
 	[System.NonSerialized]
 	private bool isShelfOpened;
 	[System.NonSerialized]
-	private bool hashRemocon;
+	private bool hasRemocon;
 	[System.NonSerialized]
 	private bool hasDrink;
 
@@ -119,7 +119,7 @@ public class Stage5Action : MonoBehaviour
 		gameOverlap.SetActive(true);
 		obj_remocon.SetActive(false);
 		SoundControl.Instance.playSE("s_get");
-		hashRemocon = true;
+		hasRemocon = true;
 		itemManager.OnTappedItem("item/remocon");
 		itemManager.getItemPopup("m20_remocon_pop");
 	}

@@ -44,7 +44,7 @@ public class Stage8Action : MonoBehaviour {
 
 	/// <summary>
 	/// Several of these flags are only ever written here or never read; the puzzle state that
-	/// matters is the has*, isUse* and isScenChanged flags.
+	/// matters is the has*, isUse* and isSceneChanged flags.
 	/// </summary>
 	private bool isKeyDropToDoor;
 	private bool isSinkOpen;
@@ -56,8 +56,8 @@ public class Stage8Action : MonoBehaviour {
 	private bool isUsedJarasi;
 	private bool isUseNekocan;
 	private bool isUseOnion;
-	private bool isScenChanged;
-	private bool isScenChanged2;
+	private bool isSceneChanged;
+	private bool isSceneChangedForBoss;
 
 	private bool canTapDoor;
 	private bool isDoorOpened;
@@ -207,14 +207,14 @@ public class Stage8Action : MonoBehaviour {
 	//次のシーンに猫となめたことを表示する
 	private void OnCheckNekoCan(){
 		if (snapScroll.hIndex == 1 && isUseNekocan) {
-			// isScenChanged is shared with OnCheckOnion; only one of isUseNekocan and isUseOnion
+			// isSceneChanged is shared with OnCheckOnion; only one of isUseNekocan and isUseOnion
 			// can be true, so the two never compete for it.
-			if (isScenChanged) {
-				isScenChanged = false;
+			if (isSceneChanged) {
+				isSceneChanged = false;
 				StartCoroutine (doNekoCan());
 			}
 		} else if (isUseNekocan && snapScroll.hIndex != 1) {
-			isScenChanged = true;
+			isSceneChanged = true;
 		}
 	}
 
@@ -227,12 +227,12 @@ public class Stage8Action : MonoBehaviour {
 	//次のシーンにボスが退散したのを表示する
 	private void OnCheckBoss(){
 		if (snapScroll.hIndex == 1 && isUsedJarasi && isUseNekocan) {
-			if (isScenChanged2) {
-				isScenChanged2 = false;
+			if (isSceneChangedForBoss) {
+				isSceneChangedForBoss = false;
 				StartCoroutine(doBoss ());
 			}
 		} else if (isUseNekocan && isUsedJarasi && snapScroll.hIndex != 1) {
-			isScenChanged2 = true;
+			isSceneChangedForBoss = true;
 		}
 	}
 
@@ -262,12 +262,12 @@ public class Stage8Action : MonoBehaviour {
 	private void OnCheckOnion(){
 		// With the onion in the bowl, returning to page 1 after leaving it starts the game over.
 		if (snapScroll.hIndex == 1 && isUseOnion) {
-			if (isScenChanged) {
-				isScenChanged = false;
+			if (isSceneChanged) {
+				isSceneChanged = false;
 				StartCoroutine(doGameOver3 ());
 			}
 		} else if (isUseOnion && snapScroll.hIndex != 1) {
-			isScenChanged = true;
+			isSceneChanged = true;
 		}
 	}
 
