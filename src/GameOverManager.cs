@@ -142,8 +142,7 @@ public class GameOverManager : MonoBehaviour
     {
         if(SingletonMonoBehaviour<UnityAdsManager>.Instance.CanPlay())
         {
-            Coroutine inter1 = StartCoroutine(SingletonMonoBehaviour<UnityAdsManager>.Instance.showInterAdMovie(UnityAdsManager.AD_MODE.RELOAD));
-            yield return inter1;
+            yield return StartCoroutine(SingletonMonoBehaviour<UnityAdsManager>.Instance.showInterAdMovie(UnityAdsManager.AD_MODE.RELOAD));
         }
     }
 
@@ -152,8 +151,7 @@ public class GameOverManager : MonoBehaviour
         // Select mode is gated by CanPlayReward rather than CanPlay.
         if(SingletonMonoBehaviour<UnityAdsManager>.Instance.CanPlayReward())
         {
-            Coroutine inter1 = StartCoroutine(SingletonMonoBehaviour<UnityAdsManager>.Instance.showInterAdMovie(UnityAdsManager.AD_MODE.SELECT));
-            yield return inter1;
+            yield return StartCoroutine(SingletonMonoBehaviour<UnityAdsManager>.Instance.showInterAdMovie(UnityAdsManager.AD_MODE.SELECT));
         }
         else
         {

@@ -229,9 +229,7 @@ public class SocialManager : SingletonMonoBehaviour<SocialManager>
     /// </summary>
     private string getLineShareText3()
     {
-        string text = shareText3;
-
-        return text;
+        return shareText3;
     }
 
     private IEnumerator doLineShareClear(int id)
