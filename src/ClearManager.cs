@@ -253,10 +253,10 @@ public class ClearManager : MonoBehaviour
         // Waits one short beat after hiding the banners before the stage number is set and the
         // fade begins.
         yield return new WaitForSeconds(0.1f);
-        SingletonMonoBehaviour<StageManager>.Instance.StageNumber = 31;
+        SingletonMonoBehaviour<StageManager>.Instance.StageNumber = Const.STAGE_SP;
         BgmManager.Instance.StopImmediately();
         SoundControl.Instance.playSE("s_StageStart");
-        SingletonMonoBehaviour<ScreenFader>.Instance.StartFade(31);
+        SingletonMonoBehaviour<ScreenFader>.Instance.StartFade(Const.STAGE_SP);
     }
 
     private bool isClearedSP()

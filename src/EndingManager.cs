@@ -165,14 +165,14 @@ public class EndingManager : MonoBehaviour {
     public void onTapTwitter()
     {
 
-        // 31 is passed as the clear value for the share text; keep it the same as the LINE share.
-        SocialManager.Instance.shareTwitterAtClear(31);
+        // The SP stage number is passed as the clear value for the share text; keep it the same as the LINE share.
+        SocialManager.Instance.shareTwitterAtClear(Const.STAGE_SP);
     }
 
     public void onTapLine()
     {
 
-        SocialManager.Instance.shareLineAtClear(31);
+        SocialManager.Instance.shareLineAtClear(Const.STAGE_SP);
     }
 
     /// <summary>

@@ -307,12 +307,12 @@ public class GameOverManager : MonoBehaviour
         // The short wait gives the banner hide calls a frame before the fade starts.
         yield return new WaitForSeconds(0.1f);
         // StageNumber is set before the fade, so the next stage reads 31.
-        SingletonMonoBehaviour<StageManager>.Instance.StageNumber = 31;
+        SingletonMonoBehaviour<StageManager>.Instance.StageNumber = Const.STAGE_SP;
 
         BgmManager.Instance.StopImmediately();
         SoundControl.Instance.playSE("s_StageStart");
         
-        SingletonMonoBehaviour<ScreenFader>.Instance.StartFade(31);
+        SingletonMonoBehaviour<ScreenFader>.Instance.StartFade(Const.STAGE_SP);
     }
 
     private bool isClearedSP()

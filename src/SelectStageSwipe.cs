@@ -33,13 +33,13 @@ public class SelectStageSwipe : MonoBehaviour
         if (swipeDelta.x < -Mathf.Abs(swipeDelta.y) && nowSnap < 2)
         {
             // To Left
-            scrollRect.ScrollTo(nowSnap + 1, 0);
+            scrollRect.ScrollTo(nowSnap + 1, Direction.None);
         }
         // A rightward drag goes back a page, never below index 0.
         if (swipeDelta.x > Mathf.Abs(swipeDelta.y) && nowSnap > 0)
         {
             // To Right
-            scrollRect.ScrollTo(nowSnap - 1, 0);
+            scrollRect.ScrollTo(nowSnap - 1, Direction.None);
         }
     }
 }

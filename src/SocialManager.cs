@@ -179,7 +179,7 @@ public class SocialManager : SingletonMonoBehaviour<SocialManager>
 
         //SPステージだった場合、シェアメッセージを別バージョンにする
         //デフォルトは31
-        if (id >= 31)
+        if (id >= Const.STAGE_SP)
         {
             // The image stays the same for SP stages; only the text is replaced.
             shareText = shareTextSpPre_JP + "SPステージ" + shareText2 + shareText3 + getAppUrl();
@@ -261,7 +261,7 @@ public class SocialManager : SingletonMonoBehaviour<SocialManager>
 
         //SPステージだった場合、シェアメッセージを別バージョンにする
         //デフォルトは31
-        if (id >= 31)
+        if (id >= Const.STAGE_SP)
         {
             // The LINE version puts a space after the SP label, unlike the Twitter one.
             shareText = shareTextSpPre_JP + "SPステージ " + shareText2 + getLineShareText3() + getAppUrl();
