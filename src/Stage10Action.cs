@@ -75,7 +75,7 @@ public class Stage10Action : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Registers ItemUseAction again on every enable. The shown code never removes it, so enabling
+	/// Registers ItemUseAction again on every enable. Nothing removes it, so enabling
 	/// this object twice may register the handler twice.
 	/// </summary>
 	private void OnEnable()

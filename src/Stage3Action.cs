@@ -261,7 +261,7 @@ public class Stage3Action : MonoBehaviour
 		gameOverlap.SetActive(false);
 	}
 	/// <summary>
-	/// Same slot sync as in the other room, but only the umbrella and the club get a sprite.
+	/// Syncs the item slots; only the umbrella and the club get a sprite.
 	/// </summary>
 	private void ResetItemList()
 	{

@@ -259,7 +259,7 @@ public class Stage5Action : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Same slot mapping as the other stage: indexes 0 to 4 map to item1 to item5, and later
+	/// Indexes 0 to 4 map to item1 to item5, and later
 	/// indexes reuse the item5 slot.
 	/// </summary>
 	private void ResetItemList()

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Same structure as the other stage. A coin in the box arms the player. Shooting the hira drops
+/// A coin in the box arms the player. Shooting the hira drops
 /// the key. Shooting the pig or the bear ends the game.
 /// </summary>
 public class Stage7Action : MonoBehaviour
@@ -295,7 +295,7 @@ public class Stage7Action : MonoBehaviour
         }
         else
         {
-            // Clear type 1 for this stage, unlike the other stage's type 3.
+            // Clear type 1 for this stage.
             StartCoroutine(clearManager.GetComponent<ClearManager>().doClear(1, SingletonMonoBehaviour<StageManager>.Instance.StageNumber));
         }
     }
