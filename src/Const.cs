@@ -105,10 +105,6 @@ public class Const
     public const string TAG_GLASS = "item/glass";
     public const string TAG_CAMERA = "item/camera";
 
-    /// <summary>
-    /// Also used as the item number of the scissors in both item tables below, so changing it
-    /// renumbers that item as well.
-    /// </summary>
     public const int ITEM_MAX = 32;
 
     //ステージ詳細
@@ -131,10 +127,6 @@ public class Const
     /// </summary>
     public const string ST20_HAS_CAMERA = "ST20_HAS_CAMERA";
 
-    /// <summary>
-    /// Also used as the item number of the rope in both item tables below, so changing it renumbers
-    /// that item as well.
-    /// </summary>
     public const int STAGE_SP = 31;
     //SPシーン
     public const string SP_SCENE = "sp";
@@ -269,7 +261,7 @@ public class Const
     /// without the same change there leaves one lookup direction broken. Only the 40 images listed
     /// have a number. Reading any other pop name, such as the key or remote image, with the indexer
     /// throws KeyNotFoundException, so use TryGetValue or ContainsKey for names that may not be
-    /// listed. Entries 31 and 32 use STAGE_SP and ITEM_MAX for their values.
+    /// listed.
     /// </summary>
     public static Dictionary<string, int> ItemDicToNumber
       = new Dictionary<string, int>()
@@ -304,8 +296,8 @@ public class Const
         { POP_ITEM_RECORD1, 28},
         { POP_ITEM_JUICE1, 29},
         { POP_ITEM_JUICE2, 30},
-        { POP_ITEM_ROPE, STAGE_SP},
-        { POP_ITEM_SCISSOR, ITEM_MAX},
+        { POP_ITEM_ROPE, 31},
+        { POP_ITEM_SCISSOR, 32},
         { POP_ITEM_SNOWMAN, 33},
         { POP_ITEM_BUCKET1, 34},
         { POP_ITEM_HAMMER, 35},
@@ -356,8 +348,8 @@ public class Const
         { 28, POP_ITEM_RECORD1},
         { 29, POP_ITEM_JUICE1},
         { 30, POP_ITEM_JUICE2},
-        { STAGE_SP, POP_ITEM_ROPE},
-        { ITEM_MAX, POP_ITEM_SCISSOR},
+        { 31, POP_ITEM_ROPE},
+        { 32, POP_ITEM_SCISSOR},
         { 33, POP_ITEM_SNOWMAN},
         { 34, POP_ITEM_BUCKET1},
         { 35, POP_ITEM_HAMMER},
