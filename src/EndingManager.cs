@@ -165,7 +165,7 @@ public class EndingManager : MonoBehaviour {
     public void onTapTwitter()
     {
 
-        // The SP stage number is passed as the clear value for the share text; keep it the same as the LINE share.
+        // Shares as the SP stage, the same as the LINE share.
         SocialManager.Instance.shareTwitterAtClear(Const.STAGE_SP);
     }
 
